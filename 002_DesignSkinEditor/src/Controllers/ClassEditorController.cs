@@ -172,7 +172,7 @@ namespace DesignSkinEditor.Controllers {
             foreach (string cssProp in cssProps) {
                 // Captures everything after "name:" up to the first ';', CR or LF. A declaration
                 // with none of these after it is not found.
-                System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(string.Format("{0}\\s*:(.*?)[;\\r\\n]", cssProp));
+                System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(string.Format("(?<!-){0}\\s*:(.*?)[;\\r\\n]", cssProp));
                 System.Text.RegularExpressions.Match m = r.Match(CSSCode);
                 if (m.Success) {
                     // Trimmed and lowercased, so every comparison below ignores case. The font

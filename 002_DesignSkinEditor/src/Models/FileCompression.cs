@@ -120,8 +120,8 @@ namespace DesignSkinEditor.Models
                 }
                 // The root is the parent folder, so entry names start with the folder's own name.
                 // For C:\Skins\Blue\a.css with root "C:\Skins\", the entry is "Blue\a.css".
-                m_strRootDirectory = dirComprimir.Parent.FullName + "\\";
-                AddDirectoryToCompress(Path);
+                m_strRootDirectory = dirComprimir.Parent.FullName + System.IO.Path.DirectorySeparatorChar;
+                AddDirectoryToCompress(dirComprimir.FullName);
                 return Compress();
             }
             /// <summary>

@@ -25,7 +25,7 @@ namespace DesignSkinEditor.Views
             string strTemp = editor.Text;
             // Group 1 keeps the name and colon and group 3 keeps the terminator, so only the value
             // between them is swapped. The name match ignores case.
-            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("(" + CSSPropertyName + "\\s*:)(.*?)([;\\r\\n]|$)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("(?<!-)(" + CSSPropertyName + "\\s*:)(.*?)([;\\r\\n]|$)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             // An empty value removes the whole declaration, terminator included.
             string strReplace = CSSPropertyValue != string.Empty ? "$1" + CSSPropertyValue + "$3" : string.Empty;
             strTemp = regex.Replace(strTemp, strReplace);

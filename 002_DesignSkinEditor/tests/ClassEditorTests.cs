@@ -1,0 +1,39 @@
+using System.Drawing;
+using DesignSkinEditor.Controllers;
+using DesignSkinEditor.Views;
+using Xunit;
+
+namespace DesignSkinEditor.Tests
+{
+    public class ClassEditorTests
+    {
+        [Fact]
+        public void PropertyChangesRewriteTheCss()
+        {
+            frmClassEditor Editor = new frmClassEditor("background-color:#ffffff;color:#000000;direction:rtl;");
+            ClassEditorController Controller = TestFolder.Get<ClassEditorController>(Editor, "CSSController");
+            Assert.Equal(ColorTranslator.FromHtml("#000000"), Controller.ForeColor);
+            Assert.Equal(System.Windows.Forms.RightToLeft.Yes, Controller.RightToLeft);
+
+            Controller.ForeColor = Color.Red;
+            Controller.Cursor = ClassEditorController.CSSCusors.Pointer;
+            Controller.RightToLeft = System.Windows.Forms.RightToLeft.Inherit;
+
+            Assert.Equal("background-color:#ffffff;\r\ncolor:Red;\r\ncursor:pointer;\r\n", Editor.GetCSSCode());
+        }
+
+        [Fact]
+        public void CancelKeepsTheClass()
+        {
+            frmClassEditor Editor = new frmClassEditor("color:#000000;");
+            TestFolder.OnNextModal(delegate { });
+            Editor.ShowDialog();
+            Assert.True(Editor.WasCancelled);
+
+            Editor = new frmClassEditor("color:#000000;");
+            TestFolder.OnNextModal(delegate(System.Windows.Forms.Form f) { TestFolder.Call(f, "btnOk_Click", null, null); });
+            Editor.ShowDialog();
+            Assert.False(Editor.WasCancelled);
+        }
+    }
+}
