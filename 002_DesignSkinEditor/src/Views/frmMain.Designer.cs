@@ -116,7 +116,7 @@ namespace DesignSkinEditor.Views
             // 
             this.txtName.Location = new System.Drawing.Point(240, 12);
             this.txtName.Name = "txtName";
-            this.txtName.Size = new System.Drawing.Size(268, 20);
+            this.txtName.Size = new System.Drawing.Size(324, 20);
             this.txtName.TabIndex = 3;
             // 
             // btnNew
@@ -161,7 +161,7 @@ namespace DesignSkinEditor.Views
             // 
             // btnSettings
             // 
-            this.btnSettings.Location = new System.Drawing.Point(433, 330);
+            this.btnSettings.Location = new System.Drawing.Point(489, 330);
             this.btnSettings.Name = "btnSettings";
             this.btnSettings.Size = new System.Drawing.Size(75, 23);
             this.btnSettings.TabIndex = 10;
@@ -177,7 +177,7 @@ namespace DesignSkinEditor.Views
             this.grpSingle.Controls.Add(this.ucSinglePress);
             this.grpSingle.Location = new System.Drawing.Point(190, 72);
             this.grpSingle.Name = "grpSingle";
-            this.grpSingle.Size = new System.Drawing.Size(318, 122);
+            this.grpSingle.Size = new System.Drawing.Size(374, 122);
             this.grpSingle.TabIndex = 8;
             this.grpSingle.TabStop = false;
             this.grpSingle.Text = "Single (image, class)";
@@ -186,7 +186,7 @@ namespace DesignSkinEditor.Views
             // 
             this.ucSingleOn.Location = new System.Drawing.Point(6, 19);
             this.ucSingleOn.Name = "ucSingleOn";
-            this.ucSingleOn.Size = new System.Drawing.Size(304, 21);
+            this.ucSingleOn.Size = new System.Drawing.Size(360, 21);
             this.ucSingleOn.TabIndex = 0;
             this.ucSingleOn.Text = "ON";
             this.ucSingleOn.OnSkinChanged += new System.EventHandler(this.Option_OnSkinChanged);
@@ -195,7 +195,7 @@ namespace DesignSkinEditor.Views
             // 
             this.ucSingleOff.Location = new System.Drawing.Point(6, 44);
             this.ucSingleOff.Name = "ucSingleOff";
-            this.ucSingleOff.Size = new System.Drawing.Size(304, 21);
+            this.ucSingleOff.Size = new System.Drawing.Size(360, 21);
             this.ucSingleOff.TabIndex = 1;
             this.ucSingleOff.Text = "OFF";
             this.ucSingleOff.OnSkinChanged += new System.EventHandler(this.Option_OnSkinChanged);
@@ -204,7 +204,7 @@ namespace DesignSkinEditor.Views
             // 
             this.ucSingleOver.Location = new System.Drawing.Point(6, 69);
             this.ucSingleOver.Name = "ucSingleOver";
-            this.ucSingleOver.Size = new System.Drawing.Size(304, 21);
+            this.ucSingleOver.Size = new System.Drawing.Size(360, 21);
             this.ucSingleOver.TabIndex = 2;
             this.ucSingleOver.Text = "OVER";
             this.ucSingleOver.OnSkinChanged += new System.EventHandler(this.Option_OnSkinChanged);
@@ -213,7 +213,7 @@ namespace DesignSkinEditor.Views
             // 
             this.ucSinglePress.Location = new System.Drawing.Point(6, 94);
             this.ucSinglePress.Name = "ucSinglePress";
-            this.ucSinglePress.Size = new System.Drawing.Size(304, 21);
+            this.ucSinglePress.Size = new System.Drawing.Size(360, 21);
             this.ucSinglePress.TabIndex = 3;
             this.ucSinglePress.Text = "PRESS";
             this.ucSinglePress.OnSkinChanged += new System.EventHandler(this.Option_OnSkinChanged);
@@ -226,7 +226,7 @@ namespace DesignSkinEditor.Views
             this.grpMultiple.Controls.Add(this.ucMultiplePress);
             this.grpMultiple.Location = new System.Drawing.Point(190, 200);
             this.grpMultiple.Name = "grpMultiple";
-            this.grpMultiple.Size = new System.Drawing.Size(318, 122);
+            this.grpMultiple.Size = new System.Drawing.Size(374, 122);
             this.grpMultiple.TabIndex = 9;
             this.grpMultiple.TabStop = false;
             this.grpMultiple.Text = "Multiple (image, class)";
@@ -235,7 +235,7 @@ namespace DesignSkinEditor.Views
             // 
             this.ucMultipleOn.Location = new System.Drawing.Point(6, 19);
             this.ucMultipleOn.Name = "ucMultipleOn";
-            this.ucMultipleOn.Size = new System.Drawing.Size(304, 21);
+            this.ucMultipleOn.Size = new System.Drawing.Size(360, 21);
             this.ucMultipleOn.TabIndex = 0;
             this.ucMultipleOn.Text = "ON";
             this.ucMultipleOn.OnSkinChanged += new System.EventHandler(this.Option_OnSkinChanged);
@@ -244,7 +244,7 @@ namespace DesignSkinEditor.Views
             // 
             this.ucMultipleOff.Location = new System.Drawing.Point(6, 44);
             this.ucMultipleOff.Name = "ucMultipleOff";
-            this.ucMultipleOff.Size = new System.Drawing.Size(304, 21);
+            this.ucMultipleOff.Size = new System.Drawing.Size(360, 21);
             this.ucMultipleOff.TabIndex = 1;
             this.ucMultipleOff.Text = "OFF";
             this.ucMultipleOff.OnSkinChanged += new System.EventHandler(this.Option_OnSkinChanged);
@@ -253,7 +253,7 @@ namespace DesignSkinEditor.Views
             // 
             this.ucMultipleOver.Location = new System.Drawing.Point(6, 69);
             this.ucMultipleOver.Name = "ucMultipleOver";
-            this.ucMultipleOver.Size = new System.Drawing.Size(304, 21);
+            this.ucMultipleOver.Size = new System.Drawing.Size(360, 21);
             this.ucMultipleOver.TabIndex = 2;
             this.ucMultipleOver.Text = "OVER";
             this.ucMultipleOver.OnSkinChanged += new System.EventHandler(this.Option_OnSkinChanged);
@@ -262,7 +262,7 @@ namespace DesignSkinEditor.Views
             // 
             this.ucMultiplePress.Location = new System.Drawing.Point(6, 94);
             this.ucMultiplePress.Name = "ucMultiplePress";
-            this.ucMultiplePress.Size = new System.Drawing.Size(304, 21);
+            this.ucMultiplePress.Size = new System.Drawing.Size(360, 21);
             this.ucMultiplePress.TabIndex = 3;
             this.ucMultiplePress.Text = "PRESS";
             this.ucMultiplePress.OnSkinChanged += new System.EventHandler(this.Option_OnSkinChanged);
@@ -271,7 +271,7 @@ namespace DesignSkinEditor.Views
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(520, 365);
+            this.ClientSize = new System.Drawing.Size(576, 365);
             this.Controls.Add(this.grpMultiple);
             this.Controls.Add(this.grpSingle);
             this.Controls.Add(this.btnSettings);
