@@ -268,7 +268,7 @@ namespace ElneFen
             // The two result fields get a result-code picker instead of the builder's value entry.
             if (e.CurrentField.Name == "AskLastTelephonyResult" || e.CurrentField.Name == "AskLastWebResult")
             {
-                eStateType stateType = e.CurrentField.Name == "AskLastTelephonyResult" ? eStateType.Tel : eStateType.Web;
+                eStateType stateType = e.CurrentField.Name == "AskLastTelephonyResult" ? eStateType.Telephony : eStateType.Web;
                 e.StopPropagation = true;
                 frmResultCodes resultCodes = new frmResultCodes(e.Values, stateType);
                 resultCodes.ShowDialog(this);

@@ -1,6 +1,7 @@
 using System.Drawing;
 using DesignSkinEditor.Controllers;
 using DesignSkinEditor.Views;
+using Tests;
 using Xunit;
 
 namespace DesignSkinEditor.Tests
@@ -11,7 +12,7 @@ namespace DesignSkinEditor.Tests
         public void PropertyChangesRewriteTheCss()
         {
             frmClassEditor Editor = new frmClassEditor("background-color:#ffffff;color:#000000;direction:rtl;");
-            ClassEditorController Controller = TestFolder.Get<ClassEditorController>(Editor, "CSSController");
+            ClassEditorController Controller = Forms.Get<ClassEditorController>(Editor, "CSSController");
             Assert.Equal(ColorTranslator.FromHtml("#000000"), Controller.ForeColor);
             Assert.Equal(System.Windows.Forms.RightToLeft.Yes, Controller.RightToLeft);
 
@@ -26,12 +27,12 @@ namespace DesignSkinEditor.Tests
         public void CancelKeepsTheClass()
         {
             frmClassEditor Editor = new frmClassEditor("color:#000000;");
-            TestFolder.OnNextModal(delegate { });
+            Forms.OnNextModal(delegate { });
             Editor.ShowDialog();
             Assert.True(Editor.WasCancelled);
 
             Editor = new frmClassEditor("color:#000000;");
-            TestFolder.OnNextModal(delegate(System.Windows.Forms.Form f) { TestFolder.Call(f, "btnOk_Click", null, null); });
+            Forms.OnNextModal(delegate(System.Windows.Forms.Form f) { Forms.Call(f, "btnOk_Click", null, null); });
             Editor.ShowDialog();
             Assert.False(Editor.WasCancelled);
         }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DesignSkinEditor.Models;
 using DesignSkinEditor.Views;
+using Tests;
 using Xunit;
 
 namespace DesignSkinEditor.Tests
@@ -11,7 +12,7 @@ namespace DesignSkinEditor.Tests
     {
         private static ISkin Skin(frmMain Window)
         {
-            return TestFolder.Get<ISkin>(Window, "_Skin");
+            return Forms.Get<ISkin>(Window, "_Skin");
         }
 
         private static void SaveSkin(TestFolder Folder, string Name)
@@ -34,9 +35,9 @@ namespace DesignSkinEditor.Tests
             {
                 string First = Skin(Window).TempDirectory;
                 Assert.True(Directory.Exists(First));
-                Assert.StartsWith("New_Skin_", TestFolder.Get<TextBox>(Window, "txtName").Text);
+                Assert.StartsWith("New_Skin_", Forms.Get<TextBox>(Window, "txtName").Text);
 
-                TestFolder.Call(Window, "btnNew_Click", null, null);
+                Forms.Call(Window, "btnNew_Click", null, null);
                 Assert.False(Directory.Exists(First));
                 Assert.True(Directory.Exists(Skin(Window).TempDirectory));
             }
@@ -50,18 +51,18 @@ namespace DesignSkinEditor.Tests
                 SaveSkin(Folder, "Blue");
                 using (frmMain Window = new frmMain())
                 {
-                    ListBox Skins = TestFolder.Get<ListBox>(Window, "lstSkins");
+                    ListBox Skins = Forms.Get<ListBox>(Window, "lstSkins");
                     Assert.Equal(new object[] { "Blue" }, new System.Collections.ArrayList(Skins.Items).ToArray());
                     Skins.SelectedIndex = 0;
-                    TestFolder.Call(Window, "btnOpen_Click", null, null);
+                    Forms.Call(Window, "btnOpen_Click", null, null);
 
-                    Assert.Equal("Blue", TestFolder.Get<TextBox>(Window, "txtName").Text);
-                    ucSkinItemOption On = TestFolder.Get<ucSkinItemOption>(Window, "ucSingleOn");
+                    Assert.Equal("Blue", Forms.Get<TextBox>(Window, "txtName").Text);
+                    ucSkinItemOption On = Forms.Get<ucSkinItemOption>(Window, "ucSingleOn");
                     Assert.True(On.UseImage && On.UseClass);
                     Assert.True(File.Exists(On.ImagePath));
                     Assert.Equal("color:red;", On.ClassDefinition);
-                    Assert.True(TestFolder.Get<ucSkinItemOption>(Window, "ucSingleOff").UseImage);
-                    Assert.False(TestFolder.Get<ucSkinItemOption>(Window, "ucMultipleOn").UseImage);
+                    Assert.True(Forms.Get<ucSkinItemOption>(Window, "ucSingleOff").UseImage);
+                    Assert.False(Forms.Get<ucSkinItemOption>(Window, "ucMultipleOn").UseImage);
                 }
             }
         }
@@ -75,10 +76,10 @@ namespace DesignSkinEditor.Tests
                 File.WriteAllText(Folder.Skins + "Broken\\Broken.js", "SyvonixScript.skinsCollection['Broken']={single:");
                 using (frmMain Window = new frmMain())
                 {
-                    TestFolder.Get<ListBox>(Window, "lstSkins").SelectedIndex = 0;
+                    Forms.Get<ListBox>(Window, "lstSkins").SelectedIndex = 0;
                     string Shown = null;
-                    TestFolder.OnNextModal(delegate(Form f) { Shown = TestFolder.Get<string>(f, "msgbox_text"); });
-                    TestFolder.Call(Window, "btnOpen_Click", null, null);
+                    Forms.OnNextModal(delegate(Form f) { Shown = Forms.MessageOf(f); });
+                    Forms.Call(Window, "btnOpen_Click", null, null);
                     Assert.StartsWith("JSON decode error", Shown);
                 }
             }
@@ -91,27 +92,27 @@ namespace DesignSkinEditor.Tests
             using (frmMain Window = new frmMain())
             {
                 Settings.GetInstance()[Settings.SAME_CSS_CLASSES] = bool.TrueString;
-                ucSkinItemOption Over = TestFolder.Get<ucSkinItemOption>(Window, "ucSingleOver");
-                TestFolder.Get<CheckBox>(Over, "chkImg").Checked = true;
-                TestFolder.Get<CheckBox>(Over, "chkClass").Checked = true;
+                ucSkinItemOption Over = Forms.Get<ucSkinItemOption>(Window, "ucSingleOver");
+                Forms.Get<CheckBox>(Over, "chkImg").Checked = true;
+                Forms.Get<CheckBox>(Over, "chkClass").Checked = true;
                 Assert.True(Skin(Window).Single.Image.Over && Skin(Window).Single.Class.Over);
 
-                TestFolder.OnNextModal(delegate(Form f)
+                Forms.OnNextModal(delegate(Form f)
                 {
-                    TestFolder.Get<RichTextBox>(f, "editor").Text = "color:blue;";
-                    TestFolder.Call(f, "btnOk_Click", null, null);
+                    Forms.Get<RichTextBox>(f, "editor").Text = "color:blue;";
+                    Forms.Call(f, "btnOk_Click", null, null);
                 });
-                TestFolder.Call(Over, "lnkClass_LinkClicked", null, null);
+                Forms.Call(Over, "lnkClass_LinkClicked", null, null);
 
                 Assert.Equal("color:blue;\r\n", Skin(Window).Single.Class.DefinitionOver);
                 Assert.Equal("color:blue;\r\n", Skin(Window).Multiple.Class.DefinitionOver);
-                Assert.Equal("color:blue;\r\n", TestFolder.Get<ucSkinItemOption>(Window, "ucMultipleOver").ClassDefinition);
+                Assert.Equal("color:blue;\r\n", Forms.Get<ucSkinItemOption>(Window, "ucMultipleOver").ClassDefinition);
                 Assert.False(Skin(Window).Multiple.Class.Over);
 
-                ucSkinItemOption On = TestFolder.Get<ucSkinItemOption>(Window, "ucSingleOn");
-                TestFolder.Get<CheckBox>(On, "chkImg").Checked = true;
+                ucSkinItemOption On = Forms.Get<ucSkinItemOption>(Window, "ucSingleOn");
+                Forms.Get<CheckBox>(On, "chkImg").Checked = true;
                 Assert.True(Skin(Window).Single.Image.Enable);
-                Assert.True(TestFolder.Get<ucSkinItemOption>(Window, "ucSingleOff").UseImage);
+                Assert.True(Forms.Get<ucSkinItemOption>(Window, "ucSingleOff").UseImage);
             }
         }
 
@@ -123,22 +124,22 @@ namespace DesignSkinEditor.Tests
             {
                 Skin(Window).Multiple.Image.DefinitionOn = Folder.Image("check.png");
                 string NewCopy = Skin(Window).TempDirectory;
-                TestFolder.Get<TextBox>(Window, "txtName").Text = "Green";
-                TestFolder.Call(Window, "btnSave_Click", null, null);
+                Forms.Get<TextBox>(Window, "txtName").Text = "Green";
+                Forms.Call(Window, "btnSave_Click", null, null);
                 Assert.False(Directory.Exists(NewCopy));
                 Assert.True(File.Exists(Folder.Skins + "Green\\Green.js"));
                 Assert.True(File.Exists(Folder.Skins + "Green\\CheckOn.png"));
                 Assert.Equal("Green", Skin(Window).Name);
-                Assert.Contains("Green", TestFolder.Get<ListBox>(Window, "lstSkins").Items.Cast<object>());
+                Assert.Contains("Green", Forms.Get<ListBox>(Window, "lstSkins").Items.Cast<object>());
 
-                TestFolder.Call(Window, "btnSave_Click", null, null);
+                Forms.Call(Window, "btnSave_Click", null, null);
                 Assert.Null(Skin(Window).LastException);
 
-                TestFolder.Call(Window, "btnDelete_Click", null, null);
+                Forms.Call(Window, "btnDelete_Click", null, null);
                 Assert.False(Directory.Exists(Folder.Skins + "Green"));
                 Assert.Single(Directory.GetFiles(Folder.Skins, "*_Green.zip"));
                 Assert.StartsWith("New_Skin_", Skin(Window).Name);
-                Assert.Empty(TestFolder.Get<ListBox>(Window, "lstSkins").Items);
+                Assert.Empty(Forms.Get<ListBox>(Window, "lstSkins").Items);
             }
         }
 
@@ -148,18 +149,18 @@ namespace DesignSkinEditor.Tests
             using (TestFolder Folder = new TestFolder())
             using (frmSettings Dialog = new frmSettings())
             {
-                TestFolder.Get<TextBox>(Dialog, "txtScriptsPath").Text = Folder.Root + "missing\\";
-                TestFolder.Get<CheckBox>(Dialog, "chkSameCssClasses").Checked = true;
+                Forms.Get<TextBox>(Dialog, "txtScriptsPath").Text = Folder.Root + "missing\\";
+                Forms.Get<CheckBox>(Dialog, "chkSameCssClasses").Checked = true;
                 string Shown = null;
-                TestFolder.OnNextModal(delegate(Form f) { Shown = TestFolder.Get<string>(f, "msgbox_text"); });
-                TestFolder.Call(Dialog, "btnOk_Click", null, null);
+                Forms.OnNextModal(delegate(Form f) { Shown = Forms.MessageOf(f); });
+                Forms.Call(Dialog, "btnOk_Click", null, null);
                 Assert.Contains("missing", Shown);
                 Assert.Equal(DialogResult.None, Dialog.DialogResult);
                 Assert.Equal(Folder.Root, Settings.GetInstance()[Settings.SCRIPTS_PATH]);
                 Assert.Equal(bool.FalseString, Settings.GetInstance()[Settings.SAME_CSS_CLASSES]);
 
-                TestFolder.Get<TextBox>(Dialog, "txtScriptsPath").Text = Folder.Root;
-                TestFolder.Call(Dialog, "btnOk_Click", null, null);
+                Forms.Get<TextBox>(Dialog, "txtScriptsPath").Text = Folder.Root;
+                Forms.Call(Dialog, "btnOk_Click", null, null);
                 Assert.Equal(DialogResult.OK, Dialog.DialogResult);
                 Assert.Equal(bool.TrueString, Settings.GetInstance()[Settings.SAME_CSS_CLASSES]);
             }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using DesignSkinEditor.Models;
+using Tests;
 using Xunit;
 
 namespace DesignSkinEditor.Tests

@@ -1,6 +1,7 @@
 using System.IO;
 using DesignSkinEditor.Models;
 using ICSharpCode.SharpZipLib.Zip;
+using Tests;
 using Xunit;
 
 namespace DesignSkinEditor.Tests

@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using DesignSkinEditor.Models;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -43,34 +40,6 @@ namespace DesignSkinEditor.Tests
         public void Dispose()
         {
             Directory.Delete(Root, true);
-        }
-
-        public static T Get<T>(object Owner, string Name)
-        {
-            return (T)Owner.GetType().GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Owner);
-        }
-
-        public static void Call(object Owner, string Name, params object[] Args)
-        {
-            Owner.GetType().GetMethod(Name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Owner, Args);
-        }
-
-        /// <summary>
-        /// Hands the next modal window that opens to Act, then closes it if Act left it open.
-        /// </summary>
-        public static void OnNextModal(Action<Form> Act)
-        {
-            Timer t = new Timer();
-            t.Interval = 50;
-            t.Tick += delegate
-            {
-                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
-                if (f == null) return;
-                t.Stop();
-                Act(f);
-                if (!f.IsDisposed && f.Visible) f.Close();
-            };
-            t.Start();
         }
     }
 }

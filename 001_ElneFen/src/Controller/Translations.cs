@@ -128,5 +128,13 @@ namespace ElneFen.Controller
             return dict[Key];
         }
 
+        /// <summary>
+        /// Returns the translation of a key; the same lookup as GetLabel.
+        /// </summary>
+        public static string t(string Key)
+        {
+            return GetLabel(Key);
+        }
+
     }
 }
