@@ -144,6 +144,24 @@ namespace DesignSkinEditor.Tests
         }
 
         [Fact]
+        public void DeleteOfAnUnsavedNewSkinKeepsTheSavedOne()
+        {
+            using (TestFolder Folder = new TestFolder())
+            using (frmMain Window = new frmMain())
+            {
+                Forms.Call(Window, "btnSave_Click", null, null);
+                Assert.Equal("New_Skin_1", Skin(Window).Name);
+                Forms.Call(Window, "btnNew_Click", null, null);
+                Forms.Call(Window, "btnNew_Click", null, null);
+                Assert.Equal("New_Skin_2", Forms.Get<TextBox>(Window, "txtName").Text);
+
+                Forms.Call(Window, "btnDelete_Click", null, null);
+                Assert.True(File.Exists(Folder.Skins + "New_Skin_1\\New_Skin_1.js"));
+                Assert.Contains("New_Skin_1", Forms.Get<ListBox>(Window, "lstSkins").Items.Cast<object>());
+            }
+        }
+
+        [Fact]
         public void SettingsAreRefusedThenAccepted()
         {
             using (TestFolder Folder = new TestFolder())

@@ -406,6 +406,7 @@ namespace DesignSkinEditor.Models
                     // tmp_New_Skin_1_1 both exist, the loop ends with c = 3, so the name becomes
                     // "New_Skin_3". The post-decrement does not change the value used.
                     _Name = "New_Skin_" + c--.ToString();
+                    _Dir = ParentDir + _Name + "\\";
                 }
 
                 try

@@ -193,7 +193,12 @@ namespace DesignSkinEditor.Views
 
         private void btnPreview_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(_Skin.GeneratePreview());
+            string Page = _Skin.GeneratePreview();
+            // Mono starts no page through the shell: on Unix the desktop's browser opens it.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + Page.Replace('\\', '/') + "\"");
+            else
+                System.Diagnostics.Process.Start(Page);
         }
 
         private void btnSettings_Click(object sender, EventArgs e)
