@@ -172,7 +172,10 @@ namespace ElneFen
                 XmlDocument xmlExport = new XmlDocument();
                 String strXmlSqlConditions = SqlBuilder.ToXml(cmbPredefinedExport.Text);
                 if (strXmlSqlConditions == String.Empty)
+                {
                     _library.RemoveAt(cmbPredefinedExport.SelectedIndex);
+                    UpdateLibrary(false);
+                }
                 else
                 {
                     xmlExport.LoadXml(strXmlSqlConditions);
@@ -270,13 +273,15 @@ namespace ElneFen
             {
                 eStateType stateType = e.CurrentField.Name == "AskLastTelephonyResult" ? eStateType.Telephony : eStateType.Web;
                 e.StopPropagation = true;
-                frmResultCodes resultCodes = new frmResultCodes(e.Values, stateType);
-                resultCodes.ShowDialog(this);
-                // Values stay as they were when the dialog reports no change.
-                if (!resultCodes.WasModified)
-                    return;
-                e.Values = resultCodes.GetSelectedResultsCodes();
-                e.ValuesDisplay = resultCodes.GetSelectedResultDisplayNames();
+                using (frmResultCodes resultCodes = new frmResultCodes(e.Values, stateType))
+                {
+                    resultCodes.ShowDialog(this);
+                    // Values stay as they were when the dialog reports no change.
+                    if (!resultCodes.WasModified)
+                        return;
+                    e.Values = resultCodes.GetSelectedResultsCodes();
+                    e.ValuesDisplay = resultCodes.GetSelectedResultDisplayNames();
+                }
             }
         }
         private void LoadFields()

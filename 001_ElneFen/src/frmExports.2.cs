@@ -455,6 +455,7 @@ namespace ElneFen
                     // The pending new entry is always the selected one, so an empty builder drops
                     // it and a filled builder gives it a node.
                     _Library.RemoveAt(cmbPredefinedExport.SelectedIndex);
+                    UpdateLibrary(false);
                 }
                 else
                 {
@@ -576,14 +577,16 @@ namespace ElneFen
                 // value handling. If the picker reports no change, the values stay as they were.
                 e.StopPropagation = true;
 
-                frmResultCodes frm = new frmResultCodes(e.Values, stateType);
-                frm.ShowDialog(this);
+                using (frmResultCodes frm = new frmResultCodes(e.Values, stateType))
+                {
+                    frm.ShowDialog(this);
 
-                if (!frm.WasModified)
-                    return;
+                    if (!frm.WasModified)
+                        return;
 
-                e.Values = frm.GetSelectedResultsCodes();
-                e.ValuesDisplay = frm.GetSelectedResultDisplayNames();
+                    e.Values = frm.GetSelectedResultsCodes();
+                    e.ValuesDisplay = frm.GetSelectedResultDisplayNames();
+                }
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using ElneFen.Controller;
@@ -109,6 +110,43 @@ namespace ElneFen.Tests
 
                 Forms.Call(t.Dialog, "BtnDeleteClick", null, null);
                 Assert.Equal("Never called,Success,No success", string.Join(",", SavedPresets()));
+
+                // A new preset left empty is dropped by the next New, even when that one is cancelled.
+                AnswerInputBox("Empty", DialogResult.OK);
+                Forms.Call(t.Dialog, "BtnNewClick", null, null);
+                AnswerInputBox("Other", DialogResult.Cancel);
+                Forms.Call(t.Dialog, "BtnNewClick", null, null);
+                Assert.Equal(3, Presets.Items.Count);
+                using (frmExports Other = new frmExports(t.List))
+                {
+                    Forms.Call(Other, "frmExports_Load", null, EventArgs.Empty);
+                    AnswerInputBox("Empty", DialogResult.OK);
+                    Forms.Call(Other, "btnNew_Click", null, null);
+                    AnswerInputBox("Other", DialogResult.Cancel);
+                    Forms.Call(Other, "btnNew_Click", null, null);
+                    Assert.Equal(3, Forms.Get<ComboBox>(Other, "cmbPredefinedExport").Items.Count);
+                }
+            }
+        }
+
+        [Fact]
+        public void CommentsInTheLanguageTableAreSkipped()
+        {
+            using (TestList t = new TestList())
+            {
+                File.WriteAllText(Path.Combine(t.Folder, "LanguageTable.xml"), "<LanguageTable><!-- texts --><Language id=\"1033\"><!-- presets --><Item id=\"ItemSuccess\">Done</Item></Language></LanguageTable>");
+                FieldInfo Table = typeof(Translations).GetField("_arrLanguageList", BindingFlags.NonPublic | BindingFlags.Static);
+                Directory.SetCurrentDirectory(t.Folder);
+                Table.SetValue(null, null);
+                try
+                {
+                    Assert.Equal("Done", Translations.t("ItemSuccess"));
+                }
+                finally
+                {
+                    Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+                    Table.SetValue(null, null);
+                }
             }
         }
 

@@ -56,7 +56,7 @@ namespace ElneFen.Controller
             XmlNode xnCurrentLanguage = null;
             foreach (XmlNode child in doc.DocumentElement.ChildNodes)
             {
-                if (child.Attributes["id"] != null)
+                if (child.Attributes != null && child.Attributes["id"] != null)
                 {
                     // Entries are keyed by numeric LCID. An exact match for the current culture
                     // ends the scan, so a 1033 set listed after it is never needed.
@@ -86,7 +86,7 @@ namespace ElneFen.Controller
             foreach (XmlNode item in xnCurrentLanguage)
             {
                 // When a key appears twice, the first entry wins and later duplicates are ignored.
-                if (item.Attributes["id"] != null && !_arrLanguageList.ContainsKey(item.Attributes["id"].Value))
+                if (item.Attributes != null && item.Attributes["id"] != null && !_arrLanguageList.ContainsKey(item.Attributes["id"].Value))
                 {
                     _arrLanguageList.Add(item.Attributes["id"].Value, item.InnerText);
                 }
