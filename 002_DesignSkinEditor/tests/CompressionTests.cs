@@ -26,6 +26,15 @@ namespace DesignSkinEditor.Tests
                 Assert.True(Extraction.Extract(Folder.Root + "out\\"));
                 Assert.Equal("color:green;", File.ReadAllText(Folder.Root + "out\\Green\\a.css"));
                 Assert.Equal("var b;", File.ReadAllText(Folder.Root + "out\\Green\\sub\\b.js"));
+
+                // With no root, the archive is extracted into the current folder.
+                Directory.CreateDirectory(Folder.Root + "here");
+                Directory.SetCurrentDirectory(Folder.Root + "here");
+                Extraction = CompressionFactory.GetFileCompression();
+                Extraction.CompressFilePath = Folder.Root + "green.zip";
+                Assert.True(Extraction.Extract());
+                Directory.SetCurrentDirectory(System.AppDomain.CurrentDomain.BaseDirectory);
+                Assert.Equal("color:green;", File.ReadAllText(Folder.Root + "here\\Green\\a.css"));
             }
         }
 
@@ -38,7 +47,10 @@ namespace DesignSkinEditor.Tests
                 Compression.CompressFilePath = Folder.Root + "files.zip";
                 Compression.AddFile(Folder.Image("one.png"));
                 Compression.AddFile(Folder.Image("two.png"));
-                Assert.True(Compression.Compress());
+                using (FileStream Reader = new FileStream(Folder.Root + "two.png", FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    Assert.True(Compression.Compress());
+                }
                 using (ZipFile Zip = new ZipFile(Folder.Root + "files.zip"))
                 {
                     Assert.Equal(7, Zip.GetEntry("two.png").Size);

@@ -20,19 +20,22 @@ namespace DesignSkinEditor.Tests
                 Skin.Single.Class.Enable = true;
                 Skin.Single.Class.Press = true;
                 Skin.Single.Class.DefinitionOn = "color:red;";
+                Skin.Single.Class.DefinitionOff = "font-family:\"Times New Roman\";";
                 Skin.Single.Class.DefinitionPress = "font-weight:bold;";
                 Skin.Multiple.Image.Press = true;
-                Skin.Name = "Blue";
+                Skin.Name = "Deep Blue";
+                Assert.True(Skin.Save());
                 Assert.True(Skin.Save());
 
-                ISkin Loaded = SkinFactory.GetSkin("Blue");
+                ISkin Loaded = SkinFactory.GetSkin("Deep Blue");
                 Assert.Null(Loaded.LastException);
-                Assert.True(File.Exists(Folder.Skins + "Blue\\RadioOn.png"));
+                Assert.True(File.Exists(Folder.Skins + "Deep Blue\\RadioOn.png"));
                 Assert.True(File.Exists(Loaded.Single.Image.DefinitionOn));
                 Assert.Equal(string.Empty, Loaded.Single.Image.DefinitionOff);
                 Assert.True(Loaded.Single.Image.Enable && Loaded.Single.Image.Over && !Loaded.Single.Image.Press);
                 Assert.True(Loaded.Single.Class.Enable && Loaded.Single.Class.Press && !Loaded.Single.Class.Over);
                 Assert.Equal("color:red;", Loaded.Single.Class.DefinitionOn);
+                Assert.Equal("font-family:\"Times New Roman\";", Loaded.Single.Class.DefinitionOff);
                 Assert.Equal("font-weight:bold;", Loaded.Single.Class.DefinitionPress);
                 Assert.True(Loaded.Multiple.Image.Press && !Loaded.Multiple.Image.Enable && !Loaded.Multiple.Class.Enable);
             }

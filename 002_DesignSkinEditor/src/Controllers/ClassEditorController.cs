@@ -208,8 +208,9 @@ namespace DesignSkinEditor.Controllers {
                             break;
                         }
                         case ClassEditorController.CSSSelector.FONT_SIZE: {
-                            // "12px" gives 12 and Pixel. "10.5pt" gives 10 and Point. A value
-                            // without digits, such as "large", gives 0.
+                            // "12px" gives 12 and Pixel. "10.5pt" gives 10.5 and Point. A value
+                            // without digits, such as "large", keeps the current size and unit.
+                            if (ExtractNumber(cssValue) == 0) break;
                             FontSize = ExtractNumber(cssValue);
                             FontUnit = GetUnit(cssValue);
                             break;
@@ -252,25 +253,25 @@ namespace DesignSkinEditor.Controllers {
         }
 
         /// <summary>
-        /// Returns the first run of digits only. A decimal part is dropped, e.g. "10.5px" gives 10,
-        /// and text without digits gives 0.
+        /// Returns the first number, with its decimal part, e.g. "10.5px" gives 10.5, and text
+        /// without digits gives 0.
         /// </summary>
         private float ExtractNumber(string Text) {
             float r = 0f;
-            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"([0-9]+)");
+            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"([0-9]+(\.[0-9]+)?)");
             System.Text.RegularExpressions.Match m = reg.Match(Text);
             if (m.Success) {
-                if (float.TryParse(m.Groups[1].Value, out r)) return r;
+                if (float.TryParse(m.Groups[1].Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out r)) return r;
             }
             return r;
         }
 
         /// <summary>
-        /// Skips the leading digits and compares the rest. "12px" leaves "px" and gives Pixel. "12
-        /// px", "10.5pt", "em" and "%" leave text that is not listed and fall back to Point.
+        /// Skips the leading number and compares the rest. "12px" and "10.5px" leave "px" and give
+        /// Pixel. "12 px", "em" and "%" leave text that is not listed and fall back to Point.
         /// </summary>
         private System.Drawing.GraphicsUnit GetUnit(string Text) {
-            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"[0-9]*(.*)");
+            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"[0-9.]*(.*)");
             System.Text.RegularExpressions.Match m = reg.Match(Text);
             if (m.Success) {
                 switch (m.Groups[1].Value.ToLower()) {

@@ -247,7 +247,7 @@ namespace DesignSkinEditor.Models
                         if (File.Exists(FilePath))
                         {
                             //Obtiene el archivo para comprimir con FileStream 
-                            FileStream fsFileCompress = new FileStream(FilePath, FileMode.Open);
+                            FileStream fsFileCompress = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                             // The whole file is read into one buffer and written as the entry's
                             // data in a single call.
                             int length = (int)fsFileCompress.Length;
@@ -291,7 +291,8 @@ namespace DesignSkinEditor.Models
                 // after the current entry is written.
                 ZipEntry zipEntryExt = zipInputStream.GetNextEntry();
                 //Crea el directorio por defecto
-                Directory.CreateDirectory(this.m_strRootDirectory);
+                if (this.m_strRootDirectory != string.Empty)
+                    Directory.CreateDirectory(this.m_strRootDirectory);
                 while (zipEntryExt != null)
                 {
                     // Each entry's full target path is checked against the root before anything is
@@ -313,7 +314,7 @@ namespace DesignSkinEditor.Models
                     {
                         // Parent folders are created here because archives, including those made
                         // by Compress, can hold files with no folder entries.
-                        if (!Directory.Exists(m_strRootDirectory + Path.GetDirectoryName(zipEntryExt.Name)))
+                        if (m_strRootDirectory + Path.GetDirectoryName(zipEntryExt.Name) != string.Empty && !Directory.Exists(m_strRootDirectory + Path.GetDirectoryName(zipEntryExt.Name)))
                             Directory.CreateDirectory(m_strRootDirectory + Path.GetDirectoryName(zipEntryExt.Name));
                         fsEscritura = new FileStream(m_strRootDirectory + zipEntryExt.Name, FileMode.Create, FileAccess.Write);
                         // Copies in 4096-byte blocks until Read returns 0, which marks the end of
@@ -331,8 +332,8 @@ namespace DesignSkinEditor.Models
                         }
                         fsEscritura.Close();
                     }
-                    // A failure to read the next entry ends the loop. The method still returns
-                    // true, and the error is kept in LastException.
+                    // A failure to read the next entry stops extraction with false, and the error is
+                    // kept in LastException. Files already written stay on disk.
                     try
                     {
                         //Continúa con los flujos del archivo
@@ -341,7 +342,9 @@ namespace DesignSkinEditor.Models
                     catch (Exception ex)
                     {
                         this.m_MyLastException = ex;
-                        zipEntryExt = null;
+                        zipInputStream.Close();
+                        fsFileExtract.Close();
+                        return false;
                     }
                 }
                 if (zipInputStream != null)
@@ -358,10 +361,10 @@ namespace DesignSkinEditor.Models
             /// </summary>
             private bool IsInsideRootDirectory(string TargetPath)
             {
-                // An empty root means the current directory, with one trailing backslash added, is
+                // An empty root means the current directory, with one trailing separator added, is
                 // the boundary. Otherwise the full form of the root is used.
                 string strRoot = m_strRootDirectory == string.Empty
-                    ? Directory.GetCurrentDirectory().TrimEnd('\\') + "\\"
+                    ? Directory.GetCurrentDirectory().TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar
                     : Path.GetFullPath(m_strRootDirectory);
                 string strTarget = Path.GetFullPath(TargetPath);
                 // The comparison ignores case, matching Windows path rules. With root "C:\Out\",

@@ -65,9 +65,9 @@ namespace DesignSkinEditor.Models
 
             if (!File.Exists(FilePath))
             {
-                // The page is written as ASCII, so non-ASCII characters in the path or skin name
-                // are replaced.
-                StreamWriter oWriter = new StreamWriter(FilePath, false, System.Text.Encoding.ASCII);
+                // The page is written as UTF-8, so non-ASCII characters in the path or skin name
+                // are kept.
+                StreamWriter oWriter = new StreamWriter(FilePath, false, System.Text.Encoding.UTF8);
                 string BaseHtml = "<!DOCTYPE HTML PUBLIC \"-//W3C//DTD HTML 4.0 Transitional//EN\"><html><head><style type=\"text/css\"></style><script language=\"javascript\" type=\"text/javascript\" src=\"file:///{0}SyvonixScript.js\"></script><script language=\"Javascript\" type=\"text/javascript\">try{SyvonixScript.pathOfScripts='file:///{0}';SyvonixScript.skinName=\"{1}\";SyvonixScript.languageId=2057;SyvonixScript.load(1.1);}catch(e){}</script></head><body><table border=\"0\" cellpadding=\"0\" cellspacing=\"0\" width=\"100%\"><tr><td><span id=\"cpt0\">Single</span></td></tr><tr><td><input type=\"radio\" checked name=\"U0\" value=\"1\" iscustomctrl=\"1\" /><span id=\"cpt0 1\">Option 1</span></td></tr><tr><td><input type=\"radio\" name=\"U0\" value=\"2\" iscustomctrl=\"1\" /><span id=\"cpt0 2\">Option 2</span></td></tr><tr><td><input type=\"radio\" name=\"U0\" value=\"3\" iscustomctrl=\"1\"/><span id=\"cpt0 3\">Option 3</span></td></tr><tr style=\"padding-top:5px;padding-bottom:5px\"><td><hr /></td></tr><tr><td><span id=\"cpt1\">Multiple</span></td></tr><tr><td><input type=\"checkbox\" checked name=\"M1 11\" iscustomctrl=\"1\"><span id=\"cpt1 11\">Response A</span></td></tr><tr><td><input type=\"checkbox\" name=\"M1 12\" iscustomctrl=\"1\"><span id=\"cpt1 12\">Response B</span></td></tr><tr><td><input type=\"checkbox\" name=\"M1 13\" iscustomctrl=\"1\"><span id=\"cpt1 13\">Response C</span></td></tr><tr><td><input type=\"checkbox\" name=\"M1 14\" isexclu=\"1\" iscustomctrl=\"1\"><span id=\"cpt1 14\">Response D</span></td></tr></table><script language=\"Javascript\">try {ErrorStack.displayMode=eErrorDisplayMode.none;ValidatorSummary.mode=eValidatorSummaryMode.NONE;}catch(ex){}try {QuestionHandler.add(new Question(0,'Single','Single',eQuestionType.single,true)).init();QuestionHandler.add(new Question(1,'Multiple','Multiple',eQuestionType.multiple,true)).init();}catch (ex){}</script></body></html>";
                 // Plain Replace is used instead of string.Format because the page contains literal
                 // braces in its script.
@@ -225,10 +225,10 @@ namespace DesignSkinEditor.Models
                 
                 Result = JavaScriptToJSON(Result);
                 // The prefix removed here must match the assignment line that ToJavaScript writes,
-                // with no spaces, because whitespace is already gone. It is matched against _Name,
-                // so a script file written under a temporary name keeps its prefix and fails to
-                // decode.
-                Result = Result.Replace("SyvonixScript.skinsCollection['" + _Name + "']=", string.Empty);
+                // with no spaces, because whitespace is already gone, in the name as well. It is
+                // matched against _Name, so a script file written under a temporary name keeps its
+                // prefix and fails to decode.
+                Result = Result.Replace("SyvonixScript.skinsCollection['" + Regex.Replace(_Name, @"\s", string.Empty) + "']=", string.Empty);
                 object oResult = JSON.JsonDecode(Result);
                 if (oResult == null)
                 {
@@ -344,7 +344,7 @@ namespace DesignSkinEditor.Models
                     foreach (Match M in Mc)
                     {
                         if (Result.Length > 0) Result = Result + ",";
-                        Result = Result + "\"" + string.Format(Suffixs[i], M.Groups[1].Value) + "\":\"" + M.Groups[2].Value + "\"";
+                        Result = Result + "\"" + string.Format(Suffixs[i], M.Groups[1].Value) + "\":\"" + M.Groups[2].Value.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                     }
                     Result = "\"" + Results[i] + "\":{" + Result + "}";
                     if (FinalResult.Length > 0) FinalResult = FinalResult + ",";
@@ -441,7 +441,7 @@ namespace DesignSkinEditor.Models
                 // failure is ignored.
                 if(_Single.Class.Enable || _Multiple.Class.Enable)
                 {
-                    StreamWriter CSSWriter  = new StreamWriter(FilePath, false, System.Text.Encoding.ASCII);
+                    StreamWriter CSSWriter  = new StreamWriter(FilePath, false, System.Text.Encoding.UTF8);
                     CSSWriter.Write(ToCSS());
                     CSSWriter.Close();
                 }
@@ -475,8 +475,8 @@ namespace DesignSkinEditor.Models
                 string Destination = GetDir() + String.Format(ImageNameFormat, Suffix);
                 // Overwrites an existing image of the same name. The returned destination path
                 // replaces the source in the definition, so after a save the definitions point
-                // into the folder that was written to.
-                File.Copy(Source, Destination, true);
+                // into the folder that was written to, and a second save leaves them in place.
+                if (Source != Destination) File.Copy(Source, Destination, true);
                 return Destination;
             }
             
@@ -614,12 +614,16 @@ namespace DesignSkinEditor.Models
                 // for these three writes. It must be set back afterwards so that later edits and
                 // previews go to the temporary copy again.
                 _UseTemp = false;
-                GenerateJSFile();
-                GenerateCSSFile();
-                GenerateImageFiles();
-                // No try/finally surrounds this block. If a write throws, _UseTemp stays false and
-                // later previews would write into the real folder.
-                _UseTemp = true;
+                try
+                {
+                    GenerateJSFile();
+                    GenerateCSSFile();
+                    GenerateImageFiles();
+                }
+                finally
+                {
+                    _UseTemp = true;
+                }
 
                 // The preview file is created only when it is absent, so an existing preview for
                 // this skin is left as it is.

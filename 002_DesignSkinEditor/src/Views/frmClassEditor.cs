@@ -27,11 +27,10 @@ namespace DesignSkinEditor.Views
             // between them is swapped. The name match ignores case.
             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("(?<!-)(" + CSSPropertyName + "\\s*:)(.*?)([;\\r\\n]|$)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             // An empty value removes the whole declaration, terminator included.
-            string strReplace = CSSPropertyValue != string.Empty ? "$1" + CSSPropertyValue + "$3" : string.Empty;
+            string strReplace = CSSPropertyValue != string.Empty ? "${1}" + CSSPropertyValue + "${3}" : string.Empty;
             strTemp = regex.Replace(strTemp, strReplace);
-            // Unchanged text with a non-empty value means the property was not present, so it is
-            // appended.
-            if(strTemp == editor.Text && CSSPropertyValue != string.Empty)
+            // A property that was not present is appended when its value is not empty.
+            if(!regex.IsMatch(editor.Text) && CSSPropertyValue != string.Empty)
                 strTemp += CSSPropertyName + ":" + CSSPropertyValue + ";\r\n";
             editor.Text = strTemp;
         }

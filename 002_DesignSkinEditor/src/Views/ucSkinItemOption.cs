@@ -121,13 +121,14 @@ namespace DesignSkinEditor.Views {
         }
 
         private void lnkImg_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
-            System.Windows.Forms.OpenFileDialog op = new System.Windows.Forms.OpenFileDialog();
-            // Only PNG files are offered. Cancelling keeps the current path.
-            op.Filter = "Image files (.png)|*.png";
-            op.CheckFileExists = true;
-            if (op.ShowDialog(this) != System.Windows.Forms.DialogResult.OK) return;
+            using (System.Windows.Forms.OpenFileDialog op = new System.Windows.Forms.OpenFileDialog()) {
+                // Only PNG files are offered. Cancelling keeps the current path.
+                op.Filter = "Image files (.png)|*.png";
+                op.CheckFileExists = true;
+                if (op.ShowDialog(this) != System.Windows.Forms.DialogResult.OK) return;
 
-            _ImagePath = op.FileName;
+                _ImagePath = op.FileName;
+            }
 
             // Raised even when the same file is chosen again.
             this.RefreshPreview();
@@ -138,17 +139,18 @@ namespace DesignSkinEditor.Views {
         }
 
         private void lnkClass_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
-            frmClassEditor f = new frmClassEditor(this._ClassDef);
-            f.ShowDialog();
-            // The stored class is replaced and the event raised only when the editor was not
-            // cancelled and returned different CSS text.
-            if (f.WasCancelled) return;
-            string NewCSS = f.GetCSSCode();
-            if (NewCSS == this._ClassDef) return;
+            using (frmClassEditor f = new frmClassEditor(this._ClassDef)) {
+                f.ShowDialog();
+                // The stored class is replaced and the event raised only when the editor was not
+                // cancelled and returned different CSS text.
+                if (f.WasCancelled) return;
+                string NewCSS = f.GetCSSCode();
+                if (NewCSS == this._ClassDef) return;
 
-            this._ClassDef = NewCSS;
+                this._ClassDef = NewCSS;
 
-            this.RefreshPreview();
+                this.RefreshPreview();
+            }
         }
 
         public event EventHandler OnSkinChanged {
