@@ -254,7 +254,6 @@ namespace DesignSkinEditor.Models
                             byte[] buffer = new byte[length];
                             fsFileCompress.Read(buffer, 0, length);
                             fsFileCompress.Close();
-                            fsFileCompress.Close();
                             //Escribe los datos en el flujo del archivo comprimido
                             ZipFileCompress.Write(buffer, 0, length);
                         }

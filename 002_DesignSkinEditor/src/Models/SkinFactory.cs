@@ -404,8 +404,8 @@ namespace DesignSkinEditor.Models
                 {
                     // A new skin is named after the loop counter. If tmp_New_Skin_1 and
                     // tmp_New_Skin_1_1 both exist, the loop ends with c = 3, so the name becomes
-                    // "New_Skin_3". The post-decrement does not change the value used.
-                    _Name = "New_Skin_" + c--.ToString();
+                    // "New_Skin_3".
+                    _Name = "New_Skin_" + c.ToString();
                     _Dir = ParentDir + _Name + "\\";
                 }
 
