@@ -290,7 +290,7 @@ namespace DesignSkinEditor.Controllers {
         /// The setter always raises the event, even when the colour has not changed. ToHtml gives a
         /// name for named colours and "#RRGGBB" otherwise.
         /// </summary>
-        [Category("Appearence"), DisplayName("Background-color"), Description("The background color used by the css class")]
+        [Category(APPEARENCE), DisplayName("Background-color"), Description("The background color used by the css class")]
         public System.Drawing.Color BackColor {
             get { return this._BackColor; }
             set {
@@ -301,7 +301,7 @@ namespace DesignSkinEditor.Controllers {
             }
         }
 
-        [Category("Appearence"), Description("The cursor that appears when the pointer moves over the text")]
+        [Category(APPEARENCE), Description("The cursor that appears when the pointer moves over the text")]
         public CSSCusors Cursor {
             get { return this._Cursor; }
             set {
@@ -312,7 +312,7 @@ namespace DesignSkinEditor.Controllers {
             }
         }
 
-        [Category("Appearence"), Description("The foreground color of the text")]
+        [Category(APPEARENCE), Description("The foreground color of the text")]
         public System.Drawing.Color ForeColor {
             get { return this._ForeColor; }
             set {
@@ -327,7 +327,7 @@ namespace DesignSkinEditor.Controllers {
         /// Compares the old font with the new one and raises one event per CSS property that
         /// differs. The value must not be null, because its members are read for the comparison.
         /// </summary>
-        [Category("Appearence"), Description("The font used by the css class")]
+        [Category(APPEARENCE), Description("The font used by the css class")]
         public System.Drawing.Font Font {
             get { return this._Font; }
             set {
@@ -370,7 +370,7 @@ namespace DesignSkinEditor.Controllers {
             }
         }
 
-        [Category("Appearence"), DisplayName("Right-To-Left"), Description("Indicates whether the text should draw right-to-left for RTL languages")]
+        [Category(APPEARENCE), DisplayName("Right-To-Left"), Description("Indicates whether the text should draw right-to-left for RTL languages")]
         public System.Windows.Forms.RightToLeft RightToLeft {
             get { return this._RightToLeft; }
             set {

@@ -54,13 +54,13 @@ namespace DesignSkinEditor.Models
         public static string GeneratesPreview(string SkinName)
         {
             Settings oSetting = Settings.GetInstance();
-            string ScriptPath = oSetting["ScriptsPath"];
+            string ScriptPath = oSetting[Settings.SCRIPTS_PATH];
             // Backslashes are doubled because the path is inserted into single-quoted JavaScript
             // string literals in the page.
             ScriptPath = ScriptPath.Replace("\\", "\\\\");
             // The version is formatted into the file name, so this preview is always
             // "Preview1.0.htm" in the skin's folder.
-            string FILE_FORMAT = oSetting["ScriptsPath"] + "SKINS\\" + SkinName + "\\Preview{0}.htm";
+            string FILE_FORMAT = oSetting[Settings.SCRIPTS_PATH] + "SKINS\\" + SkinName + "\\Preview{0}.htm";
             string FilePath = string.Format(FILE_FORMAT, "1.0");
 
             if (!File.Exists(FilePath))
@@ -157,7 +157,7 @@ namespace DesignSkinEditor.Models
             private void LoadSkin()
             {
                 Settings oSetting = Settings.GetInstance();
-                string ParentDir = oSetting["ScriptsPath"] + "SKINS\\";
+                string ParentDir = oSetting[Settings.SCRIPTS_PATH] + "SKINS\\";
                 if (!Directory.Exists(ParentDir))
                 {
                     _Exception = new Exception("Cannot found the SKINS folder. Please verify your settings.");
@@ -377,7 +377,7 @@ namespace DesignSkinEditor.Models
             private void CreateTemporaryFiles()
             {
                 Settings oSetting = Settings.GetInstance();
-                string ParentDir = oSetting["ScriptsPath"] + "SKINS\\";
+                string ParentDir = oSetting[Settings.SCRIPTS_PATH] + "SKINS\\";
                 if (!Directory.Exists(ParentDir))
                 {
                     _Exception = new Exception("Cannot found the SKINS folder. Please verify your settings.");
@@ -512,7 +512,7 @@ namespace DesignSkinEditor.Models
                 // The timestamp prefix keeps repeated backups of the same skin from overwriting
                 // one another, unless two happen within the same second.
                 string CompressFilename  = System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss_") + _Name + ".zip";
-                string OutputCompressPath = oSetting["ScriptsPath"] + "\\SKINS\\" + CompressFilename;
+                string OutputCompressPath = oSetting[Settings.SCRIPTS_PATH] + "\\SKINS\\" + CompressFilename;
 
                 IFileCompression oFileCompression = CompressionFactory.GetFileCompression();
                 oFileCompression.CompressFilePath = OutputCompressPath;
@@ -600,7 +600,7 @@ namespace DesignSkinEditor.Models
             public bool Save()
             {
                 Settings oSetting = Settings.GetInstance();
-                string ParentDir = oSetting["ScriptsPath"] + "SKINS\\";
+                string ParentDir = oSetting[Settings.SCRIPTS_PATH] + "SKINS\\";
                 if (!Directory.Exists(ParentDir))
                 {
                     _Exception = new Exception("Cannot found the SKINS folder. Please verify your settings.");
@@ -639,7 +639,7 @@ namespace DesignSkinEditor.Models
                     Settings oSettings = Settings.GetInstance();
                     // Only the exact string "True" turns the backup on. If the backup fails,
                     // nothing is deleted and the reason is in LastException.
-                    if (oSettings["BackupSkinBeforeDeletion"] == bool.TrueString && !BackupSkin())
+                    if (oSettings[Settings.BACKUP_SKIN_BEFORE_DELETION] == bool.TrueString && !BackupSkin())
                     {
                         return false;
                     }
