@@ -210,8 +210,9 @@ namespace DesignSkinEditor.Controllers {
                         case ClassEditorController.CSSSelector.FONT_SIZE: {
                             // "12px" gives 12 and Pixel. "10.5pt" gives 10.5 and Point. A value
                             // without digits, such as "large", keeps the current size and unit.
-                            if (ExtractNumber(cssValue) == 0) break;
-                            FontSize = ExtractNumber(cssValue);
+                            float size = ExtractNumber(cssValue);
+                            if (size == 0) break;
+                            FontSize = size;
                             FontUnit = GetUnit(cssValue);
                             break;
                         }
